@@ -1,0 +1,86 @@
+using UnityEngine;
+using System.Collections;
+using AlmeVik;
+
+public enum LoadingType {
+	Level,
+	Item
+}
+
+public class LoadingScene : Scene {
+	public static LoadingScene instance;
+
+	private int time = 4;
+	private float timer;
+
+	public Transform progressBar;
+
+	public Sprite Level;
+	public Sprite Item;
+	public SpriteRenderer sr;
+
+	/// <summary>
+	/// Only the first four calls show the loading screen. After that, time stays at 0 and the call
+	/// does nothing, not even a switch to next.
+	/// </summary>
+	public void ShowLoadingScene (Scene current, Scene next, LoadingType type) {
+		MeoController.instance.SetActive(false);
+
+		// The cat is hidden before this check, so it is hidden even when the loading screen is
+		// skipped.
+		if (time > 0) {
+			--time;
+			this.next = next;
+			SceneHandle.instance.Animating (this, current);
+
+			switch(type) {
+			case LoadingType.Level:
+				sr.sprite = Level;
+				break;
+			case LoadingType.Item:
+				sr.sprite = Item;
+				break;
+			}
+		}
+	}
+	protected override void initDone () {
+		base.initDone ();
+
+		instance = this;
+	}
+
+	public override void OnSceneLoaded () {
+		// Resets the bar to empty so a repeat visit starts from zero.
+		progressBar.localScale = new Vector3(0f, 1f, 1f);
+
+		AdController.adcontrol.hideBanner();
+	}
+
+	private IEnumerator CountDown () {
+		timer = 0;
+
+		// The bar fills over about 2 seconds. For example, at timer 1.0 the x scale is 0.5. The
+		// last frame can push it slightly past 1.
+		while (timer < 2.0f) {
+			timer += Time.deltaTime;
+			progressBar.localScale = new Vector3(timer/2.0f, 1f, 1f);
+			yield return new WaitForEndOfFrame();
+		}
+		// The popup is requested before moving on to next, once the bar is full.
+		AdController.adcontrol.showPopup();
+		SceneHandle.instance.Animating (next, this);
+	}
+
+	public override void OnAnimatedInStart () {
+	}
+
+	public override void OnAnimatedInEnd () {
+		StartCoroutine(CountDown());
+	}
+
+	public override void OnAnimatedOutStart () {
+	}
+
+	public override void OnAnimatedOutEnd () {
+	}
+}
