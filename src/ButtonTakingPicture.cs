@@ -56,7 +56,7 @@ public class ButtonTakingPicture : AlmeVik.ButtonAnimateScale {
 
     IEnumerator CaptureImage()
     {
-        SoundController.instance.PlaySFXButtonClick();
+        SoundController.instance.PlaySFXCaptureImageSound();
 		// The shutter button is hidden and input is disabled so the button stays out of the saved
 		// image and a second tap cannot start another capture.
 		sr.enabled = false;
@@ -91,9 +91,7 @@ public class ButtonTakingPicture : AlmeVik.ButtonAnimateScale {
         picture.material.mainTexture = texture;
         
         byte[] bytes = texture.EncodeToPNG();
-        // hh is a 12-hour clock, so a morning and an evening shot in the same minute and second
-        // get the same name and the later one overwrites the earlier.
-        File.WriteAllBytes(path + System.DateTime.Now.ToString("yyyy-MM-dd_hh-mm-ss") + ".png", bytes);
+        File.WriteAllBytes(path + System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".png", bytes);
         AdController.adcontrol.refresh();
 		
         TouchHandle.instance.activeMouse(true);

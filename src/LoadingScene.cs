@@ -20,15 +20,13 @@ public class LoadingScene : Scene {
 	public SpriteRenderer sr;
 
 	/// <summary>
-	/// Only the first four calls show the loading screen. After that, time stays at 0 and the call
-	/// does nothing, not even a switch to next.
+	/// Only the first four calls show the loading screen. After that, the call switches straight to
+	/// next, unless next is current.
 	/// </summary>
 	public void ShowLoadingScene (Scene current, Scene next, LoadingType type) {
-		MeoController.instance.SetActive(false);
-
-		// The cat is hidden before this check, so it is hidden even when the loading screen is
-		// skipped.
+		// The cat is hidden only while the loading screen shows.
 		if (time > 0) {
+			MeoController.instance.SetActive(false);
 			--time;
 			this.next = next;
 			SceneHandle.instance.Animating (this, current);
@@ -42,6 +40,8 @@ public class LoadingScene : Scene {
 				break;
 			}
 		}
+		else if (next != current)
+			SceneHandle.instance.Animating (next, current);
 	}
 	protected override void initDone () {
 		base.initDone ();
@@ -59,11 +59,11 @@ public class LoadingScene : Scene {
 	private IEnumerator CountDown () {
 		timer = 0;
 
-		// The bar fills over about 2 seconds. For example, at timer 1.0 the x scale is 0.5. The
-		// last frame can push it slightly past 1.
+		// The bar fills over about 2 seconds. For example, at timer 1.0 the x scale is 0.5. It
+		// stops at full.
 		while (timer < 2.0f) {
 			timer += Time.deltaTime;
-			progressBar.localScale = new Vector3(timer/2.0f, 1f, 1f);
+			progressBar.localScale = new Vector3(Mathf.Min(timer/2.0f, 1f), 1f, 1f);
 			yield return new WaitForEndOfFrame();
 		}
 		// The popup is requested before moving on to next, once the bar is full.

@@ -14,6 +14,8 @@ public class MainMenuScene : Scene {
 
 	public GameObject setting;
 
+	public ExitPanel exitPanel;
+
 	public Collider2D[] cols;
 
 	private bool isSettingOn = false;
@@ -64,8 +66,7 @@ public class MainMenuScene : Scene {
 	}
 
 	/// <summary>
-	/// Touch input is off for one frame while the panel jumps, so taps can't land mid-move. Target
-	/// is set, but nothing shown here reads it.
+	/// Touch input is off while the panel glides to target, so taps can't land mid-move.
 	/// </summary>
 	private IEnumerator SettingPanelMove(bool isMoveIn) {
 		TouchHandle.instance.activeMouse(false);
@@ -74,15 +75,26 @@ public class MainMenuScene : Scene {
 			SettingPanel.position = new Vector3(-10, 0, 0);
 			target = Vector3.zero;
 		}
-		else 
+		else {
 			SettingPanel.position = Vector3.zero;
+			target = new Vector3(-10, 0, 0);
+		}
 
-		yield return new WaitForEndOfFrame();
+		while (Vector3.Distance(SettingPanel.position, target) >= 0.05f) {
+			SettingPanel.position = Vector3.Lerp(SettingPanel.position, target, 10f * Time.deltaTime);
+			yield return new WaitForEndOfFrame();
+		}
+		SettingPanel.position = target;
 	
 		TouchHandle.instance.activeMouse(true);
 	}
 
+	/// <summary>
+	/// Opens the exit panel, with the menu colliders off until Resume turns them back on.
+	/// </summary>
 	public override void BackButton () {
+		SetCollider(false);
+		exitPanel.SetActive(true);
 	}
 
 	private int counter;

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using AlmeVik;
-using Holoville.HOTween;
-using BETA;
 
 /// <summary>
 /// Shows one item per slot from the six arrays. Each id_ field is the index of the item shown at

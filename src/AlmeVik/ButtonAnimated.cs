@@ -38,8 +38,7 @@ namespace AlmeVik
             if (OnNormal != null && OnHold != null)
             {
                 sr.sprite = OnHold;
-                // Scale grows 1.4 times per press and onRelease never undoes it; two presses give
-                // 1.96.
+                // Scale grows 1.4 times while pressed; onRelease undoes it.
                 sr.transform.localScale = sr.transform.localScale * 1.4f;
             }
         }
@@ -52,13 +51,18 @@ namespace AlmeVik
         public override void onRelease()
         {
             if (OnNormal != null && OnHold != null)
+            {
                 sr.sprite = OnNormal;
+                sr.transform.localScale = sr.transform.localScale / 1.4f;
+            }
 
         }
 
         public override void onExecute()
         {
-            StartCoroutine(_Animation());
+            // A tap while the animation runs starts no second run.
+            if (!isAnimating)
+                StartCoroutine(_Animation());
         }
 
 		/// <summary>
@@ -91,7 +95,6 @@ namespace AlmeVik
 
             isAnimating = false;
 
-            // Each execute starts a new coroutine, so rapid taps can call run() more than once.
             run();
 		}
 	}

@@ -167,11 +167,12 @@ namespace AlmeVik
 		/// <param name="score">Score.</param>
 		public int setLevelScore(int level, int score)
 		{
-			// Keeps only the best score, but this path does not call PlayerPrefs.Save.
+			// Keeps only the best score, and saves it as saveLevelCompeletion does.
 			if (score > PlayerPrefs.GetInt(userScoreText + (level + 1), 0))
 			{
 				PlayerPrefs.SetInt(userScoreText + (level + 1), score);
 				levels[level].userScore = score;
+				PlayerPrefs.Save();
 			}
 
 			// With level 1 thresholds 100/150/200, a score of 149 gives 1 star and 200 gives 3.

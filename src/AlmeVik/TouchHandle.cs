@@ -128,9 +128,7 @@ namespace AlmeVik
 						// pressed by the current touch, or null if nothing was hit.
 						if ((col = Physics2D.OverlapCircle(converted2D, touchArea)) != null)
 						{
-							// This path passes false for isTouchSomething even though something
-							// was hit.
-							if (getTouchProperty != null) getTouchProperty(converted3D, false);
+							if (getTouchProperty != null) getTouchProperty(converted3D, true);
 							onTouchPress(col.gameObject);
 						}
 						
