@@ -155,6 +155,7 @@ public class GameTests : GameTest
         string file = Enumerable.Range(0, 5).Select(s => "/mnt/sdcard//Kitty-Style-" +
             DateTime.Now.AddSeconds(-s).ToString("yyyy-MM-dd_HH-mm-ss") + ".png").First(File.Exists);
         byte[] png = File.ReadAllBytes(file);
+        File.Delete(file);
         Assert.Equal((480, 800), (BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20))));
         string[] seen = Seen();
         Assert.Contains("Photo: photo 480x800 at (0.00, 0.50, -1.50)", seen);
