@@ -126,14 +126,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
-
-        /// <summary>
-        /// The first active object of that name.
-        /// </summary>
-        public static GameObject Find(string name)
-        {
-            return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
-        }
     }
 
     public class Component : Object
@@ -177,8 +169,6 @@ namespace UnityEngine
                 value?.children.Add(this);
             }
         }
-
-        public int childCount => children.Count;
 
         public Transform GetChild(int index)
         {
