@@ -135,7 +135,7 @@ public static class Player
     }
 
     /// <summary>
-    /// Each active object with an enabled renderer that lies, with its parents, inside the view.
+    /// Each active object with an enabled renderer that lies inside the view.
     /// </summary>
     static void Screen()
     {
@@ -152,7 +152,7 @@ public static class Player
                 Texture2D photo => "photo " + photo.width + "x" + photo.height,
                 _ => "blank"
             };
-            Vector3 scale = go.transform.localScale;
+            Vector3 scale = go.transform.lossyScale;
             Console.WriteLine("  " + go.name + ": " + look + " at " + go.transform.position +
                 (scale.x == 1f && scale.y == 1f ? "" : " scale " + scale));
         }
@@ -161,7 +161,6 @@ public static class Player
     static bool InView(Transform t)
     {
         Vector3 d = t.position - view.transform.position;
-        return t.parent == null || Math.Abs(d.x) <= view.orthographicSize * view.aspect &&
-            Math.Abs(d.y) <= view.orthographicSize && InView(t.parent);
+        return Math.Abs(d.x) <= view.orthographicSize * view.aspect && Math.Abs(d.y) <= view.orthographicSize;
     }
 }

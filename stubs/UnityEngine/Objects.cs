@@ -149,24 +149,62 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Positions and scales are world values: a child does not follow its parent.
+    /// A child keeps its offset from its parent: its world point is the parent's plus the offset
+    /// grown by the parent's world scale (no rotation).
     /// </summary>
     public class Transform : Component
     {
         Transform _parent;
+        Vector3 offset;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Vector3 position;
         public Vector3 localScale = Vector3.one;
 
+        public Vector3 position
+        {
+            get
+            {
+                if (_parent == null)
+                    return offset;
+                Vector3 p = _parent.position, s = _parent.lossyScale;
+                return new Vector3(p.x + offset.x * s.x, p.y + offset.y * s.y, p.z + offset.z * s.z);
+            }
+            set
+            {
+                if (_parent == null)
+                {
+                    offset = value;
+                    return;
+                }
+                Vector3 p = _parent.position, s = _parent.lossyScale;
+                offset = new Vector3((value.x - p.x) / s.x, (value.y - p.y) / s.y, (value.z - p.z) / s.z);
+            }
+        }
+
+        public Vector3 lossyScale
+        {
+            get
+            {
+                if (_parent == null)
+                    return localScale;
+                Vector3 s = _parent.lossyScale;
+                return new Vector3(localScale.x * s.x, localScale.y * s.y, localScale.z * s.z);
+            }
+        }
+
+        /// <summary>
+        /// Setting it keeps the world point.
+        /// </summary>
         public Transform parent
         {
             get => _parent;
             set
             {
+                Vector3 world = position;
                 _parent?.children.Remove(this);
                 _parent = value;
                 value?.children.Add(this);
+                position = world;
             }
         }
 

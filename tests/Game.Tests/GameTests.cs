@@ -1,5 +1,6 @@
 using System;
 using System.Buffers.Binary;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using AlmeVik;
@@ -117,17 +118,17 @@ public class GameTests : GameTest
     {
         Player.Start(prefs);
         Play("send MainMenu SwitchToShopScene", "tap PreviousButton");
-        Assert.Contains("Ao3: sprite Ao3 at (0.00, 0.00, 0.00)", Seen());
+        Assert.Contains("Ao3: sprite Ao3 at (0.00, 0.00, 0.00) scale (1.25, 1.25, 1.25)", Seen());
         Play("tap NextButton", "tap NextButton");
-        Assert.Contains("Ao2: sprite Ao2 at (0.00, 0.00, 0.00)", Seen());
+        Assert.Contains("Ao2: sprite Ao2 at (0.00, 0.00, 0.00) scale (1.25, 1.25, 1.25)", Seen());
         Play("tap MatToggle", "wait 2", "closead", "tap NextButton");
         Assert.Equal((7f, 0f), (Find("Mat1").transform.position.x, Find("Mat2").transform.position.x));
         Play("tap HomeButton");
 
         Player.Start(prefs);
         string[] seen = Seen();
-        Assert.Contains("Ao2: sprite Ao2 at (0.00, 0.00, 0.00)", seen);
-        Assert.Contains("Mat2Open: sprite Mat2Open at (0.00, 0.00, 0.00)", seen);
+        Assert.Contains("Ao2: sprite Ao2 at (0.00, 0.00, 0.00) scale (1.25, 1.25, 1.25)", seen);
+        Assert.Contains("Mat2Open: sprite Mat2Open at (0.00, 0.00, 0.00) scale (1.25, 1.25, 1.25)", seen);
     }
 
     [Fact]
@@ -140,7 +141,7 @@ public class GameTests : GameTest
         Assert.Matches("audio: SoundEffect plays Click[12]", Said());
         string[] seen = Seen();
         foreach (string slot in slots)
-            Assert.Single(seen, l => l.StartsWith(slot) && char.IsDigit(l[slot.Length]) && l.EndsWith("at (0.00, 0.00, 0.00)"));
+            Assert.Single(seen, l => l.StartsWith(slot) && char.IsDigit(l[slot.Length]) && l.EndsWith("at (0.00, 0.00, 0.00) scale (1.25, 1.25, 1.25)"));
     }
 
     [Fact]
@@ -172,12 +173,12 @@ public class GameTests : GameTest
     {
         Player.Start(prefs);
         Play("send MainMenu SwitchToTakePictureScene", "drag Cat 1 2");
-        Transform cat = Find("Cat").transform;
-        Assert.Equal((1f, 2f, 0f), ((float)Math.Round(cat.position.x, 2), (float)Math.Round(cat.position.y, 2), cat.position.z));
+        Assert.Contains("Ao1: sprite Ao1 at (1.00, 2.00, 0.00) scale (1.25, 1.25, 1.25)", Seen());
         Play("pinch 100");
-        Assert.InRange(cat.localScale.x, 2f, 2.2f);
+        string zoomed = Assert.Single(Seen(), l => l.StartsWith("Ao1: sprite Ao1 at (1.00, 2.00, 0.00) scale ("));
+        Assert.InRange(float.Parse(zoomed.Substring(zoomed.LastIndexOf('(') + 1, 4), CultureInfo.InvariantCulture), 2f, 2.2f);
         Play("pinch -100");
-        Assert.Equal(1.25f, cat.localScale.x, 3);
+        Assert.Contains("Ao1: sprite Ao1 at (1.00, 2.00, 0.00) scale (1.25, 1.25, 1.25)", Seen());
     }
 
     [Fact]
