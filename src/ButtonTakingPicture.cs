@@ -91,10 +91,16 @@ public class ButtonTakingPicture : AlmeVik.ButtonAnimateScale {
         picture.material.mainTexture = texture;
         
         byte[] bytes = texture.EncodeToPNG();
-        File.WriteAllBytes(path + System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".png", bytes);
-        AdController.adcontrol.refresh();
-		
-        TouchHandle.instance.activeMouse(true);
+        // Touch comes back even when the photo can't be written.
+        try
+        {
+            File.WriteAllBytes(path + System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".png", bytes);
+            AdController.adcontrol.refresh();
+        }
+        finally
+        {
+            TouchHandle.instance.activeMouse(true);
+        }
     }
 
 }

@@ -384,6 +384,14 @@ public class MeoController : AbstractClickableEntity
         Mat[id_Mat].position = leftV3;
         id_Mat = Random.Range(0, Mat.Length);
 
+        // Saved as in NextItem, so that init restores the rolled outfit in the next session.
+        PlayerPrefs.SetInt("ID_Ao", id_Ao);
+        PlayerPrefs.SetInt("ID_Quan", id_Quan);
+        PlayerPrefs.SetInt("ID_Mu", id_Mu);
+        PlayerPrefs.SetInt("ID_Giay", id_Giay);
+        PlayerPrefs.SetInt("ID_Tui", id_Tui);
+        PlayerPrefs.SetInt("ID_Mat", id_Mat);
+
         // If a roll picks the same index, that item was just parked and is moved back here.
         SetPosition();
     }
@@ -553,6 +561,7 @@ public class MeoController : AbstractClickableEntity
 
                 // The same amount is added to every axis, so the cat keeps its proportions.
                 this.transform.localScale += Vector3.one * deltaMagnitudeDiff * zoomSpeed * Time.deltaTime;
+                this.transform.localScale = Vector3.one * Mathf.Clamp(this.transform.localScale.x, minZoomFactor, maxZoomFactor);
             }
         }
     }

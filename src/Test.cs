@@ -11,4 +11,11 @@ public class Test : MonoBehaviour {
 		myFace.renderer.material.mainTexture = texture;
 		texture.Play();
 	}
+
+	void OnDestroy () {
+		if (texture != null) {
+			texture.Stop();
+			Destroy(texture);
+		}
+	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 namespace AlmeVik
 {
@@ -66,10 +67,11 @@ namespace AlmeVik
             }
         }
 
-        void Start()
+        IEnumerator Start()
         {
-            // No outgoing scene on first show; runs after every Scene's Start only if those run
-            // earlier, else the event has no subscriber.
+            // No outgoing scene on first show; waits one frame, so every Scene's Start has
+            // subscribed, whatever order Unity runs the Starts in.
+            yield return null;
             Animating(startscene, null);
         }
 

@@ -131,6 +131,10 @@ namespace AlmeVik
 							if (getTouchProperty != null) getTouchProperty(converted3D, true);
 							onTouchPress(col.gameObject);
 						}
+						else
+						{
+							if (getTouchProperty != null) getTouchProperty(converted3D, false);
+						}
 						
 						break;
 					case TouchPhase.Moved:

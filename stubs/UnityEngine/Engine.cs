@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): the player loop that a host program drives
 // frame by frame, with Awake, Start, Update, touches, coroutines, animators and end-of-frame waits.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -164,9 +165,19 @@ namespace UnityEngine
         internal static void Step(Coroutine c)
         {
             c.endOfFrame = false;
-            if (c.done || !c.routine.MoveNext())
+            try
             {
+                if (c.done || !c.routine.MoveNext())
+                {
+                    c.done = true;
+                    return;
+                }
+            }
+            catch (Exception e)
+            {
+                // As in Unity, an exception ends the coroutine and is logged; the game goes on.
                 c.done = true;
+                Debug.Log(e.GetType().Name + ": " + e.Message);
                 return;
             }
             object wait = c.routine.Current;
@@ -196,7 +207,9 @@ namespace UnityEngine
                 return false;
             try
             {
-                method.Invoke(target, method.GetParameters().Length == 1 ? new[] { arg } : null);
+                // A message that returns IEnumerator, such as Start, runs as a coroutine.
+                if (method.Invoke(target, method.GetParameters().Length == 1 ? new[] { arg } : null) is IEnumerator routine)
+                    target.StartCoroutine(routine);
             }
             catch (TargetInvocationException e)
             {

@@ -82,6 +82,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Min(float a, float b) => Math.Min(a, b);
+        public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
     }
 
     public static class Time

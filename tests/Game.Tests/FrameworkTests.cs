@@ -52,6 +52,33 @@ public class FrameworkTests : GameTest
         Touch(2f, 0f, TouchPhase.Moved);
         Touch(2f, 0f, TouchPhase.Ended);
         Assert.Equal(new[] { "press", "hold 2", "release" }, probe.seen);
+
+        Touch(3f, 3f, TouchPhase.Began);
+        Assert.False(hit);
+    }
+
+    class Shown : Scene
+    {
+        public bool loaded;
+
+        public override void OnSceneLoaded() => loaded = true;
+        public override void OnAnimatedInStart() { }
+        public override void OnAnimatedInEnd() { }
+        public override void OnAnimatedOutStart() { }
+        public override void OnAnimatedOutEnd() { }
+    }
+
+    [Fact]
+    public void StartSceneIsShownWhenSceneHandleStartsBeforeIt()
+    {
+        Touchable();
+        SceneHandle handle = new GameObject("SceneHandle").AddComponent<SceneHandle>();
+        GameObject first = new GameObject("First");
+        first.AddComponent<Animator>();
+        Shown shown = first.AddComponent<Shown>();
+        handle.startscene = shown;
+        Engine.Run(0.1f);
+        Assert.True(shown.loaded && first.activeSelf);
     }
 
     static LevelHandle NewLevels()

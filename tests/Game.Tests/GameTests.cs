@@ -140,8 +140,12 @@ public class GameTests : GameTest
         Play("tap RandomButton");
         Assert.Matches("audio: SoundEffect plays Click[12]", Said());
         string[] seen = Seen();
-        foreach (string slot in slots)
-            Assert.Single(seen, l => l.StartsWith(slot) && char.IsDigit(l[slot.Length]) && l.EndsWith("at (0.00, 0.00, 0.00) scale (1.25, 1.25, 1.25)"));
+        string[] outfit = slots.Select(slot => Assert.Single(seen, l => l.StartsWith(slot) && char.IsDigit(l[slot.Length]) &&
+            l.EndsWith("at (0.00, 0.00, 0.00) scale (1.25, 1.25, 1.25)"))).ToArray();
+        Play("tap HomeButton");
+
+        Player.Start(prefs);
+        Assert.Subset(Seen().ToHashSet(), outfit.ToHashSet());
     }
 
     [Fact]
@@ -166,6 +170,16 @@ public class GameTests : GameTest
         seen = Seen();
         Assert.Contains("CameraFeed: live camera picture at (0.00, 0.00, 1.00)", seen);
         Assert.DoesNotContain(seen, l => l.StartsWith("Photo"));
+
+        // A folder holds the photo's name, so it can't be written; taps still work.
+        string[] taken = Enumerable.Range(0, 5).Select(s => "/mnt/sdcard//Kitty-Style-" +
+            DateTime.Now.AddSeconds(s).ToString("yyyy-MM-dd_HH-mm-ss") + ".png").ToArray();
+        foreach (string name in taken)
+            Directory.CreateDirectory(name);
+        Play("tap ShutterButton", "tap AnotherButton");
+        foreach (string name in taken)
+            Directory.Delete(name);
+        Assert.Contains("CameraFeed: live camera picture at (0.00, 0.00, 1.00)", Seen());
     }
 
     [Fact]
@@ -179,6 +193,10 @@ public class GameTests : GameTest
         Assert.InRange(float.Parse(zoomed.Substring(zoomed.LastIndexOf('(') + 1, 4), CultureInfo.InvariantCulture), 2f, 2.2f);
         Play("pinch -100");
         Assert.Contains("Ao1: sprite Ao1 at (1.00, 2.00, 0.00) scale (1.25, 1.25, 1.25)", Seen());
+        Play("pinch 300");
+        Assert.Contains("Ao1: sprite Ao1 at (1.00, 2.00, 0.00) scale (3.00, 3.00, 3.00)", Seen());
+        Play("pinch -200", "pinch -200");
+        Assert.Contains("Ao1: sprite Ao1 at (1.00, 2.00, 0.00)", Seen());
     }
 
     [Fact]
