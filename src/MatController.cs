@@ -4,7 +4,7 @@ using System.Collections;
 public class MatController : MonoBehaviour {
 	
 	float timer;
-    private GameObject g1, g2;
+    private GameObject normalPose, blinkPose;
 
     public static bool canAnim = true; 
 
@@ -12,10 +12,10 @@ public class MatController : MonoBehaviour {
 	void Awake () {
 		// Requires at least two children: child 0 is the normal pose and child 1 is the brief
 		// alternate pose.
-		g1 = transform.GetChild(0).gameObject;
-		g2 = transform.GetChild(1).gameObject;
-        g1.SetActive(true);
-	    g2.SetActive(false);
+		normalPose = transform.GetChild(0).gameObject;
+		blinkPose = transform.GetChild(1).gameObject;
+        normalPose.SetActive(true);
+	    blinkPose.SetActive(false);
 	}
 
     void Start()
@@ -38,11 +38,11 @@ public class MatController : MonoBehaviour {
 		
     IEnumerator Animate()
     {
-        g1.SetActive(false);
-        g2.SetActive(true);
+        normalPose.SetActive(false);
+        blinkPose.SetActive(true);
         // Shows the alternate pose for 0.3 s before going back to the normal pose.
         yield return new WaitForSeconds(0.3f);
-        g1.SetActive(true);
-        g2.SetActive(false);
+        normalPose.SetActive(true);
+        blinkPose.SetActive(false);
     }
 }
