@@ -10,7 +10,7 @@ public enum LoadingType {
 public class LoadingScene : Scene {
 	public static LoadingScene instance;
 
-	private int time = 4;
+	private int timesLeft = 4;
 	private float timer;
 
 	public Transform progressBar;
@@ -25,9 +25,9 @@ public class LoadingScene : Scene {
 	/// </summary>
 	public void ShowLoadingScene (Scene current, Scene next, LoadingType type) {
 		// The cat is hidden only while the loading screen shows.
-		if (time > 0) {
+		if (timesLeft > 0) {
 			MeoController.instance.SetActive(false);
-			--time;
+			--timesLeft;
 			this.next = next;
 			SceneHandle.instance.Animating (this, current);
 
