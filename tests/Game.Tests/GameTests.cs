@@ -139,13 +139,18 @@ public class GameTests : GameTest
         Said();
         Play("tap RandomButton");
         Assert.Matches("audio: SoundEffect plays Click[12]", Said());
-        string[] seen = Seen();
-        string[] outfit = slots.Select(slot => Assert.Single(seen, l => l.StartsWith(slot) && char.IsDigit(l[slot.Length]) &&
-            l.EndsWith("at (0.00, 0.00, 0.00) scale (1.25, 1.25, 1.25)"))).ToArray();
+        // Each slot's item number, whichever pose the eye shows at that moment.
+        string[] Outfit()
+        {
+            string[] seen = Seen();
+            return slots.Select(slot => slot + string.Concat(Assert.Single(seen, l => l.StartsWith(slot) && char.IsDigit(l[slot.Length]) &&
+                l.EndsWith("at (0.00, 0.00, 0.00) scale (1.25, 1.25, 1.25)")).Skip(slot.Length).TakeWhile(char.IsDigit))).ToArray();
+        }
+        string[] outfit = Outfit();
         Play("tap HomeButton");
 
         Player.Start(prefs);
-        Assert.Subset(Seen().ToHashSet(), outfit.ToHashSet());
+        Assert.Equal(outfit, Outfit());
     }
 
     [Fact]
